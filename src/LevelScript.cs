@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Security.Cryptography;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
