@@ -246,7 +246,7 @@ public class LevelScript : MonoBehaviour
             Mission25Text.font = languagefonts[2];
 
             PreMissionText.text = "你好！每一天你將會收到一個 艱辛的任務! 請找一位大人做你的任務教練, 教練將會幫助你。當你完成任務, 請找教練簽名, 就可以過關！ 任務即將開始！";
-            PreMissionText.font = languagefonts[3];
+            PreMissionText.font = languagefonts[2];
 
             CharacterNameExistsText.text = "名字不能重複或留空";
             CharacterNameExistsText.font = languagefonts[2];
@@ -367,7 +367,7 @@ public class LevelScript : MonoBehaviour
                 GemDetailText.text = GemDetailsSimpleChinese[i];
                 SignatureText.text = SignatureTexts[2];
                 SignatureText.font = languagefonts[1];
-                LevelCompleteText.text = MissionCompleteTextChineseTraditional[i];
+                LevelCompleteText.text = MissionCompleteChineseTraditional[i];
                 LevelCompleteText.font = languagefonts[1];
                 MissionNo.text = "任务 " + (i + 1);
                 MissionNo.font = languagefonts[1];
@@ -388,7 +388,7 @@ public class LevelScript : MonoBehaviour
                 GemDetailText.font = languagefonts[2];
                 SignatureText.text = SignatureTexts[1];
                 SignatureText.font = languagefonts[2];
-                LevelCompleteText.text = MissionCompleteChineseTraditional[i];
+                LevelCompleteText.text = MissionCompleteTextChineseTraditional[i];
                 LevelCompleteText.font = languagefonts[2];
                 MissionNo.text = "任務 " + (i + 1);
                 MissionNo.font = languagefonts[2];

@@ -14,13 +14,9 @@ public class ebookPages : MonoBehaviour
     public void Next()
     {
         
-        // Arrows are set from the page showing before the flip. Child 1 hides left and the
-        // second-to-last child hides right.
-        if (transform.GetChild(1).gameObject.active)
-        {
-            left.SetActive(false);
-        }
-        else if (transform.GetChild(transform.GetChildCount() - 2).gameObject.active)
+        // Arrows are set from the page showing before the flip. Leaving the second-to-last child
+        // hides right.
+        if (transform.GetChild(transform.GetChildCount() - 2).gameObject.active)
         {
             right.SetActive(false);
 
@@ -51,11 +47,6 @@ public class ebookPages : MonoBehaviour
         if (transform.GetChild(1).gameObject.active)
         {
             left.SetActive(false);
-        }
-        else if (transform.GetChild(transform.GetChildCount() - 2).gameObject.active)
-        {
-            right.SetActive(false);
-
         }
         else
         {
