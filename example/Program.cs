@@ -33,10 +33,7 @@ while ((line = Console.ReadLine()) != null)
         }
         else if (words[0] == "wait")
         {
-            for (int frames = (int)Math.Round(float.Parse(words[1], CultureInfo.InvariantCulture) / Scene.Frame); frames > 0; frames--)
-            {
-                Engine.Step(Scene.Frame);
-            }
+            Scene.Wait(float.Parse(words[1], CultureInfo.InvariantCulture));
         }
         else if (!objects.TryGetValue(words[0] == "type" || words[0] == "show" ? words[1] : words[0], out var target))
         {

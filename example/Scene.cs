@@ -136,6 +136,15 @@ public static class Scene
         return objects;
     }
 
+    /// <summary>That much game time passes, frame by frame.</summary>
+    public static void Wait(float seconds)
+    {
+        for (int frames = (int)System.Math.Round(seconds / Frame); frames > 0; frames--)
+        {
+            Engine.Step(Frame);
+        }
+    }
+
     static GameObject Make(string name, GameObject parent = null, bool active = true)
     {
         var o = new GameObject(name);
