@@ -57,7 +57,7 @@ public static class Scene
         }
         Make<Button>("BACKBACK", levels);
         var missionDetails = Make("MissionDetails", levels, false);
-        foreach (var text in new[] { "missionTextField", "GemDetailText", "SignatureText", "MissionNo" })
+        foreach (var text in new[] { "missionTextField", "GemDetailText", "SignatureText", "LevelCompleteText", "MissionNo" })
         {
             Make<Text>(text, missionDetails);
         }
@@ -66,7 +66,7 @@ public static class Scene
         Make<InputField>("SignatureField", missionDetails);
         Wardrobe(Make<Image>("SmallWearedClothes", missionDetails).gameObject, "Small");
         var dialogue = Make("MissionCompleteDialogue", levels, false);
-        Make<Text>("LevelCompleteText", dialogue);
+        Make("DialoguePanel", dialogue);
         var armorEarned = Make("ArmorEarned", dialogue, false);
         for (int n = 1; n <= 9; n++)
         {
