@@ -88,8 +88,7 @@ static void Show(GameObject o, string indent)
     }
     if (o.GetComponent<Image>() is Image image)
     {
-        Color32 c = image.color;
-        shown += $" colour {c.r:X2}{c.g:X2}{c.b:X2}" + (image.sprite != null ? " " + image.sprite.name : "");
+        shown += " colour " + Scene.Hex(image.color) + (image.sprite != null ? " " + image.sprite.name : "");
     }
     if (o.GetComponent<Button>() is Button button)
     {

@@ -145,6 +145,13 @@ public static class Scene
         }
     }
 
+    /// <summary>A colour as RRGGBB, as the host shows it.</summary>
+    public static string Hex(Color color)
+    {
+        Color32 c = color;
+        return $"{c.r:X2}{c.g:X2}{c.b:X2}";
+    }
+
     static GameObject Make(string name, GameObject parent = null, bool active = true)
     {
         var o = new GameObject(name);

@@ -131,7 +131,7 @@ public class JobTests : SceneTest
         Assert.False(Shown("Choices"));
         Assert.Equal("Ann", Get<Text>("CharacterDisplayName").text);
         Assert.True(Shown("Item00") && !Shown("Item10") && !Shown("DefaultSuit"));
-        Assert.Equal("0080FF", Hex(Get<Image>("Item00").color));
+        Assert.Equal("0080FF", Scene.Hex(Get<Image>("Item00").color));
         Assert.True(Shown("SavedRight") && !Shown("SavedLeft"));
 
         Customize.ShowSavedCharacterNext();
@@ -231,7 +231,7 @@ public class JobTests : SceneTest
         Levels.OpenMissionDetails(6);
         Assert.Equal(6, PlayerPrefs.GetInt("SelectedMission"));
         Assert.True(Shown("SmallItem20"));
-        Assert.Equal("FF0000", Hex(Get<Image>("SmallItem20").color));
+        Assert.Equal("FF0000", Scene.Hex(Get<Image>("SmallItem20").color));
         Assert.True(Shown("MissionDetails"));
         Assert.Equal(language + " mission 7", Get<Text>("missionTextField").text);
         Assert.Equal(language + " signature", Get<Text>("SignatureText").text);

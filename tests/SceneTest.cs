@@ -29,10 +29,4 @@ public abstract class SceneTest
         Get<InputField>("SaveCharacterName").text = name;
         Customize.SaveStuff();
     }
-
-    protected static string Hex(Color color)
-    {
-        Color32 c = color;
-        return $"{c.r:X2}{c.g:X2}{c.b:X2}";
-    }
 }
