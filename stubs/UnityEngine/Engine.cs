@@ -35,9 +35,9 @@ namespace UnityEngine
                     Call(script, "Start");
                 }
             }
-            foreach (var o in objects.ToArray())
+            foreach (var o in objects)
             {
-                foreach (var component in o.components.ToArray())
+                foreach (var component in o.components)
                 {
                     component.Tick(seconds);
                 }
