@@ -131,7 +131,7 @@ public static class Scene
         var video = Make<VideoPlayer>("Video", null);
         var prepare = video.gameObject.AddComponent<PreprareVideo>();
         prepare.videoPlayer = video;
-        prepare.audiosource = video.gameObject.AddComponent<AudioSource>();
+        prepare.audiosource = Make<AudioSource>("Soundtrack", null);
         prepare.rawimage = Make<RawImage>("VideoImage", Make("VideoPanel", null, false), false);
         return objects;
     }

@@ -214,12 +214,12 @@ public class Delete_Save : MonoBehaviour
             {
                 if (PlayerPrefs.GetString("Parent " + s + i) == "true" && PlayerPrefs.GetString(WearedStuff.transform.GetChild(i).name + WearedStuff.transform.GetChild(i).GetChild(j).name + "Child " + s) == "true")
                 {
-                    PlayerPrefs.DeleteKey("Parent " + s + i);
                     PlayerPrefs.DeleteKey(WearedStuff.transform.GetChild(i).name + WearedStuff.transform.GetChild(i).GetChild(j).name + "Child " + s) ;
                     PlayerPrefs.DeleteKey(WearedStuff.transform.GetChild(i).name + WearedStuff.transform.GetChild(i).GetChild(j).name + s) ;
                     PlayerPrefs.DeleteKey(s + "BodyColor");
                 }
             }
+            PlayerPrefs.DeleteKey("Parent " + s + i);
         }
         PlayerPrefs.DeleteKey("SavedCharacter" + k);
         PlayerPrefs.SetString("Deleted"+k, "true");

@@ -443,10 +443,11 @@ public class LevelScript : MonoBehaviour
             {
                 MissionCompleteDialogue.transform.GetChild(1).gameObject.SetActive(false);
             }
-            // While below 24, the next mission is unlocked from the selected one.
+            // While below 24, the mission after the selected one is unlocked; replaying an older
+            // mission keeps the saved progress.
             if (PlayerPrefs.GetInt("MissionNo") < 24)
             {
-                PlayerPrefs.SetInt("MissionNo", PlayerPrefs.GetInt("SelectedMission") + 1);
+                PlayerPrefs.SetInt("MissionNo", Math.Max(PlayerPrefs.GetInt("MissionNo"), PlayerPrefs.GetInt("SelectedMission") + 1));
             }
 
             else

@@ -43,22 +43,22 @@ public class PreprareVideo : MonoBehaviour
     }
 
     /// <summary>
-    /// The video and its own AudioSource are both moved, so they keep the same offset.
+    /// The video and the soundtrack's AudioSource are both moved, so they keep the same offset.
     /// </summary>
     public void Forward5sec()
     {
 
         videoPlayer.time += 5;
-        videoPlayer.GetComponent<AudioSource>().time += 5;
+        audiosource.time += 5;
     }
     public void Reverse5sec()
     {
-        // Rewinds only when the current time is above 4 seconds, so it never seeks to a negative
+        // Rewinds only when the current time is at least 5 seconds, so it never seeks to a negative
         // time. At 3 seconds, nothing happens.
-        if (videoPlayer.time - 5 > -1)
+        if (videoPlayer.time - 5 >= 0)
         {
             videoPlayer.time -= 5;
-            videoPlayer.GetComponent<AudioSource>().time -= 5;
+            audiosource.time -= 5;
         }
 
     }

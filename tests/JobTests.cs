@@ -61,7 +61,7 @@ public class JobTests : SceneTest
     {
         var video = Get<PreprareVideo>("Video");
         var player = Get<VideoPlayer>("Video");
-        var audio = Get<AudioSource>("Video");
+        var audio = Get<AudioSource>("Soundtrack");
         audio.time = 3;
         video.PlayVideo();
         Assert.False(Shown("VideoPanel"));
@@ -147,7 +147,7 @@ public class JobTests : SceneTest
     public void Job09_DeleteASavedOutfit()
     {
         SaveOutfit("Ann", "Item00");
-        SaveOutfit("Bob", "Item10");
+        SaveOutfit("Bob", "Item10", "Item11");
         Customize.ShowSavedCharacterNext();
         Customize.ShowSavedCharacterNext();
 
@@ -155,6 +155,7 @@ public class JobTests : SceneTest
         Assert.Equal("", PlayerPrefs.GetString("SavedCharacter2"));
         Assert.Equal("true", PlayerPrefs.GetString("Deleted2"));
         Assert.Equal("", PlayerPrefs.GetString("Group1Item10Child Bob"));
+        Assert.Equal("", PlayerPrefs.GetString("Group1Item11Child Bob"));
         Assert.Equal("Ann", Get<Text>("CharacterDisplayName").text);
 
         Customize.DeleteCurrent();

@@ -75,6 +75,7 @@ public class LevelScriptRules : SceneTest
         scene["ArmorEarned"].SetActive(true); // left on by an earlier award
         SignOff(4);
         Assert.Equal(0, PlayerPrefs.GetInt("Armor"));
+        Assert.Equal(9, PlayerPrefs.GetInt("MissionNo"));
         Assert.False(Shown("ArmorEarned"));
     }
 
