@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Outfits live in PlayerPrefs. Each name sits in slot "SavedCharacter"+k, and the item, colour and
+/// Outfits live in PlayerPrefs. Each name sits in "SavedCharacter"+slot, and the item, colour and
 /// suit keys are built from that name.
 /// </summary>
 public class Delete_Save : MonoBehaviour
@@ -23,90 +23,90 @@ public class Delete_Save : MonoBehaviour
     public InputField SaveCharacterName;
     public Text CharacterDisplayName;
     public Image JustResetColor;
-    bool check;
-    int k;
+    bool showingSaved;
+    int slot;
     void Start()
     {
     }
     public void ShowSavedCharacterNext()
     {
         ResetAll(true);
-        k++;
-        StartCoroutine(wait());
+        slot++;
+        StartCoroutine(ShowSavedCharacter());
     }
 
     /// <summary>
-    /// Steps k back over slots marked Deleted, then one more. For example, k=5 with slots 4 and 3
-    /// deleted ends at k=2.
+    /// Steps slot back over slots marked Deleted, then one more. For example, slot 5 with slots 4
+    /// and 3 deleted ends at slot 2.
     /// </summary>
     public void ShowSavedCharacterPrevious()
     {
         while (true)
         {
-            if (PlayerPrefs.GetString("Deleted" + (k - 1)) == "true")
+            if (PlayerPrefs.GetString("Deleted" + (slot - 1)) == "true")
             {
                 left.SetActive(true);
-                k--;
+                slot--;
             }
             else
             {
-                k--;
+                slot--;
                 break;
             }
         }
         ResetAll(true);
-        StartCoroutine(wait());
+        StartCoroutine(ShowSavedCharacter());
     }
     public void backtocustomize ()
     {
-        // Acts only after wait() has moved the body to SaveCenter.
-        if(check)
+        // Acts only after ShowSavedCharacter() has moved the body to SaveCenter.
+        if(showingSaved)
         {
             MainBody.GetComponent<RectTransform>().position = CustomizeLeft.GetComponent<RectTransform>().position;
-            k = 0;
-            bool check2 = false;
+            slot = 0;
+            bool itemActive = false;
             for (int i = 0; i < WearedStuff.transform.GetChild(7).GetChildCount(); i++)
             {
                 if(WearedStuff.transform.GetChild(7).GetChild(i).gameObject.activeInHierarchy)
                 {
-                    check2 = true;
+                    itemActive = true;
                 }
             }
             // If no item under child 7 of WearedStuff is active, eyes and mouth are shown again.
-            if(!check2)
+            if(!itemActive)
             {
                 GetComponent<GameManager>().Eyes.SetActive(true);
                 GetComponent<GameManager>().Mouth.SetActive(true);
             }
-            check = false;
+            showingSaved = false;
         }
     }
     /// <summary>
     /// StartCoroutine runs this body up to its only yield at once, so all of it completes inside
     /// the calling frame.
     /// </summary>
-    IEnumerator wait()
+    IEnumerator ShowSavedCharacter()
     {
 
-        if(!check)
+        if(!showingSaved)
         {
             MainBody.GetComponent<RectTransform>().position = SaveCenter.GetComponent<RectTransform>().position;
-            check = true;
+            showingSaved = true;
         }
         Choices.SetActive(false);
-        if (PlayerPrefs.GetString("Deleted" + (k + 1)) == "true")
+        if (PlayerPrefs.GetString("Deleted" + (slot + 1)) == "true")
         {
             right.SetActive(true);
         }
-        string T;
-        // Skips empty slots upward from k. It stops at 500, which leaves T empty.
+        string characterName;
+        // Skips empty slots upward from slot. It stops at 500, which leaves characterName empty.
         while (true)
         {
-            T = PlayerPrefs.GetString("SavedCharacter" + k);
-            if (T == string.Empty)
+            characterName = PlayerPrefs.GetString("SavedCharacter" + slot);
+            if (characterName == string.Empty)
             {
-                k++;
-                if(k>=500)
+                slot++;
+                if(slot>=500)
                 {
                     break;
                 }
@@ -116,9 +116,9 @@ public class Delete_Save : MonoBehaviour
                 break;
             }            
         }
-        CharacterDisplayName.text = T;
-        print (T);
-        if (PlayerPrefs.GetString("SavedCharacter" + (k + 1)) != string.Empty)
+        CharacterDisplayName.text = characterName;
+        print (characterName);
+        if (PlayerPrefs.GetString("SavedCharacter" + (slot + 1)) != string.Empty)
         {
             right.SetActive(true);
         }
@@ -127,7 +127,7 @@ public class Delete_Save : MonoBehaviour
             right.SetActive(false);
         }
 
-        if (PlayerPrefs.GetString("SavedCharacter" + (k - 1)) != string.Empty)
+        if (PlayerPrefs.GetString("SavedCharacter" + (slot - 1)) != string.Empty)
         {
             left.SetActive(true);
         }
@@ -135,15 +135,15 @@ public class Delete_Save : MonoBehaviour
         {
             left.SetActive(false);
         }
-        // Looks past runs of deleted slots, with at most 100 checks. For example, k=2 with slots 3
-        // and 4 deleted and slot 5 saved still shows the right arrow.
+        // Looks past runs of deleted slots, with at most 100 checks. For example, slot 2 with slots
+        // 3 and 4 deleted and slot 5 saved still shows the right arrow.
         int m = 1;
         for (int i = 0; i < 100; i++)
         {
-            if (PlayerPrefs.GetString("Deleted" + (k + m)) == "true")
+            if (PlayerPrefs.GetString("Deleted" + (slot + m)) == "true")
             {
                 m++;
-                if(PlayerPrefs.GetString("SavedCharacter" + (k +m)) != string.Empty)
+                if(PlayerPrefs.GetString("SavedCharacter" + (slot +m)) != string.Empty)
                 {
                     right.SetActive(true);
                 }
@@ -152,17 +152,17 @@ public class Delete_Save : MonoBehaviour
         int n = 1;
         for (int i = 0; i < 100; i++)
         {
-            if (PlayerPrefs.GetString("Deleted" + (k - n)) == "true")
+            if (PlayerPrefs.GetString("Deleted" + (slot - n)) == "true")
             {
                 n++;
-                if (PlayerPrefs.GetString("SavedCharacter" + (k - n)) != string.Empty)
+                if (PlayerPrefs.GetString("SavedCharacter" + (slot - n)) != string.Empty)
                 {
                     left.SetActive(true);
                 }
             }
         }
 
-        if (T.Length > 0)
+        if (characterName.Length > 0)
         {
             MainBody.SetActive(true);
 
@@ -182,13 +182,13 @@ public class Delete_Save : MonoBehaviour
             {
                 // An item is restored only when both its group flag and its own flag are set for
                 // this name.
-                if (PlayerPrefs.GetString("Parent " + T + i) == "true" && PlayerPrefs.GetString(WearedStuff.transform.GetChild(i).name + WearedStuff.transform.GetChild(i).GetChild(j).name + "Child " + T) == "true")
+                if (PlayerPrefs.GetString("Parent " + characterName + i) == "true" && PlayerPrefs.GetString(WearedStuff.transform.GetChild(i).name + WearedStuff.transform.GetChild(i).GetChild(j).name + "Child " + characterName) == "true")
                 {
                     WearedStuff.transform.GetChild(i).GetChild(j).gameObject.SetActive(true);
-                    WearedStuff.transform.GetChild(i).GetChild(j).GetComponent<Image>().color = HexToColor(PlayerPrefs.GetString(WearedStuff.transform.GetChild(i).name + WearedStuff.transform.GetChild(i).GetChild(j).name + T));
-                    MainBody.GetComponent<Image>().color = HexToColor(PlayerPrefs.GetString(T + "BodyColor"));
+                    WearedStuff.transform.GetChild(i).GetChild(j).GetComponent<Image>().color = HexToColor(PlayerPrefs.GetString(WearedStuff.transform.GetChild(i).name + WearedStuff.transform.GetChild(i).GetChild(j).name + characterName));
+                    MainBody.GetComponent<Image>().color = HexToColor(PlayerPrefs.GetString(characterName + "BodyColor"));
                     // bool.ToString() wrote "True" with a capital T.
-                    if (PlayerPrefs.GetString(T + "DefaultSuit") == "True")
+                    if (PlayerPrefs.GetString(characterName + "DefaultSuit") == "True")
                     {
                        DefaultSuit.SetActive(true);
                     }
@@ -202,27 +202,27 @@ public class Delete_Save : MonoBehaviour
         yield return new WaitForSeconds(0.00f);
     }
     /// <summary>
-    /// Removes the keys of the worn items and marks slot k as Deleted so that navigation skips it.
+    /// Removes the keys of the worn items and marks the current slot as Deleted so that navigation skips it.
     /// The view then moves to a neighbouring outfit if an arrow is showing.
     /// </summary>
     public void DeleteCurrent()
     {
-        string s = PlayerPrefs.GetString("SavedCharacter" + k);
+        string characterName = PlayerPrefs.GetString("SavedCharacter" + slot);
         for (int i = 0; i < WearedStuff.transform.GetChildCount(); i++)
         {
             for (int j = 0; j < WearedStuff.transform.GetChild(i).GetChildCount(); j++)
             {
-                if (PlayerPrefs.GetString("Parent " + s + i) == "true" && PlayerPrefs.GetString(WearedStuff.transform.GetChild(i).name + WearedStuff.transform.GetChild(i).GetChild(j).name + "Child " + s) == "true")
+                if (PlayerPrefs.GetString("Parent " + characterName + i) == "true" && PlayerPrefs.GetString(WearedStuff.transform.GetChild(i).name + WearedStuff.transform.GetChild(i).GetChild(j).name + "Child " + characterName) == "true")
                 {
-                    PlayerPrefs.DeleteKey(WearedStuff.transform.GetChild(i).name + WearedStuff.transform.GetChild(i).GetChild(j).name + "Child " + s) ;
-                    PlayerPrefs.DeleteKey(WearedStuff.transform.GetChild(i).name + WearedStuff.transform.GetChild(i).GetChild(j).name + s) ;
-                    PlayerPrefs.DeleteKey(s + "BodyColor");
+                    PlayerPrefs.DeleteKey(WearedStuff.transform.GetChild(i).name + WearedStuff.transform.GetChild(i).GetChild(j).name + "Child " + characterName) ;
+                    PlayerPrefs.DeleteKey(WearedStuff.transform.GetChild(i).name + WearedStuff.transform.GetChild(i).GetChild(j).name + characterName) ;
+                    PlayerPrefs.DeleteKey(characterName + "BodyColor");
                 }
             }
-            PlayerPrefs.DeleteKey("Parent " + s + i);
+            PlayerPrefs.DeleteKey("Parent " + characterName + i);
         }
-        PlayerPrefs.DeleteKey("SavedCharacter" + k);
-        PlayerPrefs.SetString("Deleted"+k, "true");
+        PlayerPrefs.DeleteKey("SavedCharacter" + slot);
+        PlayerPrefs.SetString("Deleted"+slot, "true");
         if (left.activeInHierarchy)
         {
             ShowSavedCharacterPrevious();
@@ -241,7 +241,7 @@ public class Delete_Save : MonoBehaviour
     /// <summary>
     /// A true argument leaves eyes and mouth as they are. False shows them again.
     /// </summary>
-    public void ResetAll(bool check)
+    public void ResetAll(bool keepFace)
     {
         for (int i = 0; i < WearedStuff.transform.GetChildCount(); i++)
         {
@@ -272,7 +272,7 @@ public class Delete_Save : MonoBehaviour
                 }
             }
         }
-        if (check)
+        if (keepFace)
         {
 
         }
@@ -288,17 +288,17 @@ public class Delete_Save : MonoBehaviour
     {
         // Rejects a name that is already saved in slots 0 to CurrentSavedCharacter. An empty name
         // also shows CharacterNameExists.
-        bool check = false;
+        bool nameTaken = false;
         print(PlayerPrefs.GetInt("CurrentSavedCharacter"));
         for(int i =0; i <= PlayerPrefs.GetInt("CurrentSavedCharacter");i++)
         {
             print(PlayerPrefs.GetString("SavedCharacter" + i));
             if (PlayerPrefs.GetString("SavedCharacter" + i) == SaveCharacterName.text)
             {
-                check = true;
+                nameTaken = true;
             }
         }
-        if (SaveCharacterName.text.Length > 0 && !check)
+        if (SaveCharacterName.text.Length > 0 && !nameTaken)
         {
             // The counter is raised before writing, so the first save lands in slot 1, and slot
             // numbers are never reused.
@@ -332,8 +332,7 @@ public class Delete_Save : MonoBehaviour
     /// </summary>
     string ColorToHex(Color32 color)
     {
-        string hex = color.r.ToString("X2") + color.g.ToString("X2") + color.b.ToString("X2");
-        return hex;
+        return color.r.ToString("X2") + color.g.ToString("X2") + color.b.ToString("X2");
     }
 
 
