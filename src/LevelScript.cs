@@ -86,18 +86,18 @@ public class LevelScript : MonoBehaviour
     /// </summary>
     void Start()
     {
-        int a = 0;
+        int fiveGem = 0;
         for (int i = 0; i < GemDetailsSimpleChinese.Length; i++)
         {
             // Wraps the counter so the pattern repeats every five missions.
-            if (a == 5)
+            if (fiveGem == 5)
             {
-                a = 0;
+                fiveGem = 0;
             }
-            GemDetailsSimpleChinese[i] = FiveGemDetailsSimpleChinese[a];
-            GemDetailsTraditionalChinese[i] = FiveGemDetailsTraditionalChinese[a];
-            GemImages[i] = GemImages5[a];
-            a++;
+            GemDetailsSimpleChinese[i] = FiveGemDetailsSimpleChinese[fiveGem];
+            GemDetailsTraditionalChinese[i] = FiveGemDetailsTraditionalChinese[fiveGem];
+            GemImages[i] = GemImages5[fiveGem];
+            fiveGem++;
 
         }
     }
@@ -260,46 +260,46 @@ public class LevelScript : MonoBehaviour
 
     /// <summary>
     /// Relabels each mission button in the current language and unlocks every mission up to the
-    /// saved one. An unrecognised language keeps a at 0, so the buttons are labelled in English.
+    /// saved one. Any other language gives 0, so the buttons are labelled in English.
     /// </summary>
     public void ChangeMissionText()
     {
-        int a = 0;
+        int language = 0;
         if (PlayerPrefs.GetString("Language") == "English")
         {
-            a = 0;
+            language = 0;
         }
         else if (PlayerPrefs.GetString("Language") == "SimpleChinese")
         {
-            a = 1;
+            language = 1;
         }
 
         else if (PlayerPrefs.GetString("Language") == "TraditionalChinese")
         {
-            a = 2;
+            language = 2;
         }
 
         for (int i = 0; i < MissionContent.transform.GetChildCount(); i++)
         {
             // The label must contain a space. The word after it is taken as the mission number and
             // kept while the prefix is swapped, so "Mission 3" becomes "任务 3".
-            string[] strings = MissionContent.transform.GetChild(i).GetChild(0).GetComponent<Text>().text.Split(' ');
-            string m = strings[1];
-            if (a == 0)
+            string[] words = MissionContent.transform.GetChild(i).GetChild(0).GetComponent<Text>().text.Split(' ');
+            string number = words[1];
+            if (language == 0)
             {
-                MissionContent.transform.GetChild(i).GetChild(0).GetComponent<Text>().text = "Mission" + " " + m;
+                MissionContent.transform.GetChild(i).GetChild(0).GetComponent<Text>().text = "Mission" + " " + number;
                 MissionContent.transform.GetChild(i).GetChild(0).GetComponent<Text>().font = languagefonts[0];
             }
 
-            else if (a == 1)
+            else if (language == 1)
             {
-                MissionContent.transform.GetChild(i).GetChild(0).GetComponent<Text>().text = "任务" + " " + m;
+                MissionContent.transform.GetChild(i).GetChild(0).GetComponent<Text>().text = "任务" + " " + number;
                 MissionContent.transform.GetChild(i).GetChild(0).GetComponent<Text>().font = languagefonts[1];
             }
 
-            else if (a == 2)
+            else if (language == 2)
             {
-                MissionContent.transform.GetChild(i).GetChild(0).GetComponent<Text>() .text = "任務" + " " + m;
+                MissionContent.transform.GetChild(i).GetChild(0).GetComponent<Text>() .text = "任務" + " " + number;
                 MissionContent.transform.GetChild(i).GetChild(0).GetComponent<Text>().font = languagefonts[2];
             }
 
