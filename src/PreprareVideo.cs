@@ -15,10 +15,10 @@ public class PreprareVideo : MonoBehaviour
     public AudioSource audiosource;
     public void PlayVideo()
     {
-        StartCoroutine(wait());
+        StartCoroutine(PrepareAndPlay());
     }
 
-    IEnumerator wait()
+    IEnumerator PrepareAndPlay()
     {
         // Preparation starts before the one-second wait. The loop adds at most one more second
         // before playback begins, whether or not preparation has finished.

@@ -9,22 +9,22 @@ public class playanimations: MonoBehaviour
 {
    public GameObject Content;
     /// <summary>
-    /// i is never reset, so enabling the object again continues from the next child that has not
-    /// started yet.
+    /// next is never reset, so enabling the object again continues from the first child that has
+    /// not started yet.
     /// </summary>
-    int i;
+    int next;
     private void OnEnable()
     {
-        StartCoroutine(wait());
+        StartCoroutine(EnableNextAnimator());
     }
-    IEnumerator wait()
+    IEnumerator EnableNextAnimator()
     {
         yield return new WaitForSeconds(1);
-        if(i<Content.transform.GetChildCount())
+        if(next<Content.transform.GetChildCount())
         {
-            Content.transform.GetChild(i).GetComponent<Animator>().enabled=true;
-            i++;
-            StartCoroutine(wait());
+            Content.transform.GetChild(next).GetComponent<Animator>().enabled=true;
+            next++;
+            StartCoroutine(EnableNextAnimator());
         }
 
     }
