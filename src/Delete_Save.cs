@@ -202,8 +202,8 @@ public class Delete_Save : MonoBehaviour
         yield return new WaitForSeconds(0.00f);
     }
     /// <summary>
-    /// Removes the keys of the worn items and marks the current slot as Deleted so that navigation skips it.
-    /// The view then moves to a neighbouring outfit if an arrow is showing.
+    /// Removes the keys of the worn items and marks the current slot as Deleted so that navigation
+    /// skips it. The view then moves to a neighbouring outfit if an arrow is showing.
     /// </summary>
     public void DeleteCurrent()
     {
