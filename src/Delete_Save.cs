@@ -99,7 +99,8 @@ public class Delete_Save : MonoBehaviour
             right.SetActive(true);
         }
         string characterName;
-        // Skips empty slots upward from the current one. It stops at 500, which leaves characterName empty.
+        // Skips empty slots upward from the current one. It stops at 500, which leaves
+        // characterName empty.
         while (true)
         {
             characterName = PlayerPrefs.GetString("SavedCharacter" + slot);
